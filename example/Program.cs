@@ -76,10 +76,7 @@ public class Program
 
         Console.WriteLine("_02_GenMonster:");
         Thing("Enemy", "Untagged", new Vector3(0, 0, 0));
-        var prefab = Thing("Slime", "enemy", new Vector3(0, 0, 0));
-        prefab.active = false;
-        pool.Monsters = new[] { prefab };
-        var genMonster = Zone();
+        var genMonster = Zone(pool);
         genMonster.GetLevelLevel(3);
         genMonster.GetStudentsblame("Slime");
         var monster = GameObject.Find("Slime(Clone)");
@@ -162,9 +159,13 @@ public class Program
         return missile;
     }
 
-    // A monster zone with its four bones at the corners of a 10 by 6 rectangle, started.
-    public static _02_GenMonster Zone()
+    // A monster zone with its four bones at the corners of a 10 by 6 rectangle, started, with the prefab
+    // "Slime" in the pool.
+    public static _02_GenMonster Zone(GamePool pool)
     {
+        var prefab = Thing("Slime", "enemy", new Vector3(0, 0, 0));
+        prefab.active = false;
+        pool.Monsters = new[] { prefab };
         var zone = Thing("Zone", "Untagged", new Vector3(0, 0, 0));
         for (int i = 1; i <= 4; i++)
             Thing("Bone00" + i, "Untagged", new Vector3(i % 2 == 0 ? 10 : 0, 0, i > 2 ? 6 : 0)).transform.parent = zone.transform;

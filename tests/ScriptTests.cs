@@ -218,10 +218,7 @@ public class ScriptTests
     public void GenMonsterBringsMonstersOutInsideItsBonesReusingOnePutBack()
     {
         var enemy = Thing("Enemy", "Untagged", new Vector3(0, 0, 0));
-        var prefab = Thing("Slime", "enemy", new Vector3(0, 0, 0));
-        prefab.active = false;
-        pool.Monsters = new[] { prefab };
-        var genMonster = Zone();
+        var genMonster = Zone(pool);
         genMonster.GetLevelLevel(3);
         genMonster.GetStudentsblame("Slime");
         var monster = GameObject.Find("Slime(Clone)");
