@@ -16,8 +16,9 @@ public static class ES2
         var parts = identifier.Split(new[] { "?tag=" }, System.StringSplitOptions.None);
         var path = Path.Combine(Application.persistentDataPath, parts[0]);
         var lines = File.Exists(path) ? new List<string>(File.ReadAllLines(path)) : new List<string>();
-        var line = parts[1] + "=" + value;
-        var at = lines.FindIndex(saved => saved.StartsWith(parts[1] + "="));
+        var key = parts[1] + "=";
+        var line = key + value;
+        var at = lines.FindIndex(saved => saved.StartsWith(key));
         if (at < 0) lines.Add(line);
         else lines[at] = line;
         File.WriteAllLines(path, lines);
