@@ -58,7 +58,6 @@ public class Program
         var attack = hitBox.AddComponent<AttackCollider>();
         attack.GetAttack(15);
         Console.WriteLine("  shown after GetAttack: " + hitBox.active);
-        hitBox.active = true;
         Meet(player, hitBox);
         Console.WriteLine("  shown after the hit: " + hitBox.active);
         attack.DoNotClose();

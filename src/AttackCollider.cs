@@ -17,12 +17,11 @@ public class AttackCollider : MonoBehaviour
     }
 
     /// <summary>
-    /// Stores the damage value. Unless DoNotClose was called first, it also hides this hit box.
+    /// Stores the damage value.
     /// </summary>
     public virtual void GetAttack(float GA)
     {
         Attack = GA;
-        if (!AttackSwitch) transform.gameObject.active = false;
     }
 
     public virtual void OnTriggerEnter(Collider other)

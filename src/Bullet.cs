@@ -59,6 +59,7 @@ public class Bullet : MonoBehaviour
     public virtual void GetGunvalue(BulletNews GG)
     {
         gamePoolTime = 0;
+        isGround = false;
         
         // The collider stays off until Update turns it on again.
         transform.GetComponent<Collider>().enabled = false;
@@ -100,7 +101,7 @@ public class Bullet : MonoBehaviour
     {
         gamePool = FindObjectOfType(typeof(GamePool)) as GamePool;
         if (isGround) return;
-        isGround = false;
+        isGround = true;
         gamePool.PL_GamePool(gameObject, Name);
     }
 

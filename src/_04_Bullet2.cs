@@ -57,6 +57,7 @@ public class _04_Bullet2 : MonoBehaviour
         // Reset when reused from the pool. Data packs the values as x = damage, y = speed, z =
         // knockback, and w == 1 for tracking.
         gamePoolTime = 0;
+        isGround = false;
         target = null;
         target = GG.target;
         weaponDamage = GG.Data.x;
@@ -93,7 +94,7 @@ public class _04_Bullet2 : MonoBehaviour
         // Returns the bullet to the pool under the name it received in GetGunvalue.
         gamePool = FindObjectOfType(typeof(GamePool)) as GamePool;
         if (isGround) return;
-        isGround = false;
+        isGround = true;
         gamePool.PL_GamePool(gameObject, Name);
     }
 

@@ -61,6 +61,7 @@ public class _04_Bullet3 : MonoBehaviour
     public virtual void GetGunvalue(BulletNews GG)
     {
         gamePoolTime = 0;
+        isGround = false;
         
         // Disabled on reuse. Update turns it back on after 0.03 s.
         transform.GetComponent<Collider>().enabled = false;
@@ -104,10 +105,11 @@ public class _04_Bullet3 : MonoBehaviour
 
     public virtual void RE_SummonPond()
     {
-        // If two triggers fire in the same frame, PL_GamePool can be called twice for this bullet.
+        // Once in the pool, a second trigger in the same frame does not put it there again; GetGunvalue
+        // clears the guard on reuse.
         gamePool = FindObjectOfType(typeof(GamePool)) as GamePool;
         if (isGround) return;
-        isGround = false;
+        isGround = true;
         gamePool.PL_GamePool(gameObject, Name);
     }
 

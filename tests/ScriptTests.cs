@@ -56,14 +56,13 @@ public class ScriptTests
     }
 
     [Fact]
-    public void AttackColliderHidesOnGetAttackAndHitsThePlayerOnceUnlessDoNotClose()
+    public void AttackColliderArmedByGetAttackHitsThePlayerOnceUnlessDoNotClose()
     {
         var player = Thing("Player", "Player", new Vector3(0, 0, 0));
         var hitBox = Thing("HitBox", "Untagged", new Vector3(0, 0, 0));
         var attack = hitBox.AddComponent<AttackCollider>();
-        attack.GetAttack(15);
-        Assert.False(hitBox.active);
-        hitBox.active = true;
+        hitBox.SendMessage("GetAttack", 15f);
+        Assert.True(hitBox.active);
         Meet(player, hitBox);
         Meet(player, hitBox);
         Assert.Equal("GetInjured 15; ", Heard(player));
@@ -134,6 +133,13 @@ public class ScriptTests
         Meet(bullet, enemy);
         Assert.Equal("takeDamage 9, knockback 3; ", Heard(enemy));
         Assert.False(bullet.active);
+        // A wall met in the same physics step still reaches it, and does not put it in the pool twice:
+        // the second bullet taken out under its name is a new one.
+        bullet.GetComponent<_04_Bullet3>().OnTriggerEnter(Thing("Wall", "Stop", new Vector3(0, 0, 0)).GetComponent<Collider>());
+        pool.Monsters = new[] { new GameObject("Bullet3") };
+        pool.PL_Monster(new Vector3(0, 0, 0), "Bullet3", 1);
+        pool.PL_Monster(new Vector3(0, 0, 0), "Bullet3", 1);
+        Assert.NotNull(GameObject.Find("Bullet3(Clone)"));
     }
 
     [Fact]
@@ -170,6 +176,14 @@ public class ScriptTests
         Frames(290);
         Assert.All(shots, shot => Assert.True(shot.active));
         Frames(20);
+        Assert.All(shots, shot => Assert.False(shot.active));
+        // Reused, each goes back again.
+        foreach (var shot in shots)
+        {
+            shot.active = true;
+            shot.SendMessage("GetGunvalue", new BulletNews { target = target, Data = new Vector4(1, 5, 0, 0), name = shot.name });
+        }
+        Frames(310);
         Assert.All(shots, shot => Assert.False(shot.active));
     }
 
