@@ -37,8 +37,7 @@ public class Bullet : MonoBehaviour
 
     public virtual void Update()
     {
-        bool n = true;
-        gamePoolTime += Time.deltaTime * 1;
+        gamePoolTime += Time.deltaTime;
         // The collider turns on only after 0.03 s, so the bullet does not trigger on anything at
         // its spawn point.
         if (gamePoolTime >= 0.03f)
@@ -47,7 +46,7 @@ public class Bullet : MonoBehaviour
         // toward the target only after 0.5 s.
         if (gamePoolTime >= 3)
             RE_SummonPond(); // 強制子彈消失
-        if (Track == n && gamePoolTime >= 0.5f && target != null)
+        if (Track && gamePoolTime >= 0.5f && target != null)
         {
             transform.LookAt(target.transform.position);
             transform.localEulerAngles = new Vector3(-90, transform.localEulerAngles.y, transform.localEulerAngles.z);

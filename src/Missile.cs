@@ -59,12 +59,11 @@ public class Missile : MonoBehaviour
 
     public virtual void Update()
     {
-        bool o = true;
         // Counts time after the explosion. At Duration the collider turns off and the
         // return-to-pool phase starts.
-        if (Explosion == o && !gamePoolSwitch)
+        if (Explosion && !gamePoolSwitch)
         {
-            gamePoolTime += Time.deltaTime * 1;
+            gamePoolTime += Time.deltaTime;
             if (gamePoolTime >= Duration)
             {
                 gamePoolTime = 0;
@@ -75,7 +74,7 @@ public class Missile : MonoBehaviour
 
         // Steps through the explosion frames at about 8 frames per second. Once the last index is
         // reached, counter is set to 99 to stop the animation.
-        if (Explosion == o && ExplTexture.Length > 1 && counter != 99)
+        if (Explosion && ExplTexture.Length > 1 && counter != 99)
         {
             counter += Time.deltaTime * 8;
             if (counter > CCU)
@@ -92,12 +91,12 @@ public class Missile : MonoBehaviour
                     }
         }
 
-        if (gamePoolSwitch == o)
+        if (gamePoolSwitch)
         {
-            gamePoolTime += Time.deltaTime * 1;
+            gamePoolTime += Time.deltaTime;
             // When Repeated is set, this returns the object to the pool on the first frame of this
             // phase. Otherwise it waits 5 more seconds.
-            if (Repeated == o) RE_SummonPond();
+            if (Repeated) RE_SummonPond();
             if (gamePoolTime >= 5) RE_SummonPond();
         }
 
@@ -107,11 +106,10 @@ public class Missile : MonoBehaviour
             // Pins X at -90 so that local down points along the flight path toward the target.
             transform.localEulerAngles = new Vector3(-90, transform.localEulerAngles.y, transform.localEulerAngles.z);
             transform.Translate(Vector3.down * Time.deltaTime * Speed); // 移動箭頭
-            var offsetOne = targetPos - transform.position;
-            float offsetTwo = offsetOne.sqrMagnitude;
+            var offset = targetPos - transform.position;
             // An sqrMagnitude of 0.1 means the missile explodes within about 0.32 units of the
             // target.
-            if (offsetTwo <= 0.1f)
+            if (offset.sqrMagnitude <= 0.1f)
             {
                 GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 0);
                 Explosion = true;
@@ -122,11 +120,11 @@ public class Missile : MonoBehaviour
             }
         }
 
-        if (Explosion == o && !gamePoolSwitch && Repeated == o)
+        if (Explosion && !gamePoolSwitch && Repeated)
         {
             // Turning the collider off and back on every 0.3 s makes the trigger re-enter anything
             // still inside, so the blast deals damage again.
-            RepeatedTime += Time.deltaTime * 1;
+            RepeatedTime += Time.deltaTime;
             if (RepeatedTime >= 0.3f)
             {
                 transform.GetComponent<Collider>().enabled = false;
@@ -183,11 +181,9 @@ public class Missile : MonoBehaviour
 
             // After hitting the player, the collider turns off and the missile drops 0.1 units.
             transform.GetComponent<Collider>().enabled = false;
-            var offsetOne = transform.position;
-            float offsetTwo = 0;
-            offsetTwo = transform.position.y - 0.1f;
-            offsetOne.y = offsetTwo;
-            transform.position = offsetOne;
+            var position = transform.position;
+            position.y -= 0.1f;
+            transform.position = position;
         }
     }
 

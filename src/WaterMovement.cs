@@ -19,16 +19,14 @@ public class WaterMovement : MonoBehaviour
 
     public virtual void Update()
     {
-        float num = Time.time;
         // Time.time times speed ping-pongs between 0 and 100, then scales by 0.15, so the offset
         // sweeps 0 to 15 and back. At speed 0.7 one full sweep takes about 286 seconds.
-        float num2 = Mathf.PingPong(num * speed, 100f) * 0.15f;
-        gameObject.GetComponent<Renderer>().material.mainTextureOffset = new Vector2(num2, num2);
-        float a = alpha;
+        float offset = Mathf.PingPong(Time.time * speed, 100f) * 0.15f;
+        gameObject.GetComponent<Renderer>().material.mainTextureOffset = new Vector2(offset, offset);
         // Unity returns a copy of the color, so alpha has to be set on the copy and then assigned
         // back.
         var color = gameObject.GetComponent<Renderer>().material.color;
-        color.a = a;
+        color.a = alpha;
         gameObject.GetComponent<Renderer>().material.color = color;
         gameObject.GetComponent<Renderer>().material.mainTextureScale = new Vector2(waveScale, waveScale);
     }

@@ -38,12 +38,11 @@ public class _04_Bullet2 : MonoBehaviour
 
     public virtual void Update()
     {
-        bool n = true;
-        gamePoolTime += Time.deltaTime * 1;
+        gamePoolTime += Time.deltaTime;
         // This bullet never toggles its collider, so it can hit something at its spawn point.
         if (gamePoolTime >= 3)
             RE_SummonPond(); // 強制子彈消失
-        if (Track == n && gamePoolTime >= 0.5f && target != null)
+        if (Track && gamePoolTime >= 0.5f && target != null)
         {
             transform.LookAt(target.transform.position);
             transform.localEulerAngles = new Vector3(-90, transform.localEulerAngles.y, transform.localEulerAngles.z);

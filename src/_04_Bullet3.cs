@@ -37,8 +37,7 @@ public class _04_Bullet3 : MonoBehaviour
 
     public virtual void Update()
     {
-        bool n = true;
-        gamePoolTime += Time.deltaTime * 1;
+        gamePoolTime += Time.deltaTime;
         
         // The collider is held off for 0.03 s after launch so that nothing at the spawn point
         // triggers it.
@@ -49,7 +48,7 @@ public class _04_Bullet3 : MonoBehaviour
         if (gamePoolTime >= 3)
             RE_SummonPond(); // 強制子彈消失
         // 誰是打的對象
-        if (Track == n && gamePoolTime >= 0.5f && target != null)
+        if (Track && gamePoolTime >= 0.5f && target != null)
         {
             transform.LookAt(target.transform.position);
             transform.localEulerAngles = new Vector3(-90, transform.localEulerAngles.y, transform.localEulerAngles.z);
