@@ -28,9 +28,9 @@ public class ScreenCornerPlacer : MonoBehaviour
         // front of the camera.
         cornerObjects[0].transform.position = _01_Main_Camera
                                              .GetComponent<Camera>()
-                                             .ScreenToWorldPoint(new Vector3((float)_01_Main_Camera
+                                             .ScreenToWorldPoint(new Vector3(_01_Main_Camera
                                                                                       .GetComponent<Camera>()
-                                                                                      .pixelWidth, (float)_01_Main_Camera
+                                                                                      .pixelWidth, _01_Main_Camera
                                                                                                              .GetComponent
                                                                                                              <Camera>()
                                                                                                              .pixelHeight, _01_Main_Camera
@@ -42,15 +42,15 @@ public class ScreenCornerPlacer : MonoBehaviour
         // Index 1 goes to the bottom right corner (pixelWidth, 0).
         cornerObjects[1].transform.position = _01_Main_Camera
                                              .GetComponent<Camera>()
-                                             .ScreenToWorldPoint(new Vector3((float)_01_Main_Camera
+                                             .ScreenToWorldPoint(new Vector3(_01_Main_Camera
                                                                                       .GetComponent<Camera>()
-                                                                                      .pixelWidth, (float)0,
+                                                                                      .pixelWidth, 0,
                                                                              _01_Main_Camera.GetComponent<Camera>()
                                                                                             .nearClipPlane + d01_Hight));
         // Index 2 goes to the top left corner (0, pixelHeight).
         cornerObjects[2].transform.position = _01_Main_Camera
                                              .GetComponent<Camera>()
-                                             .ScreenToWorldPoint(new Vector3((float)0, (float)_01_Main_Camera
+                                             .ScreenToWorldPoint(new Vector3(0, _01_Main_Camera
                                                                                               .GetComponent<Camera>()
                                                                                               .pixelHeight, _01_Main_Camera
                                                                                                                 .GetComponent
@@ -61,7 +61,7 @@ public class ScreenCornerPlacer : MonoBehaviour
         // or this throws.
         cornerObjects[3].transform.position = _01_Main_Camera
                                              .GetComponent<Camera>()
-                                             .ScreenToWorldPoint(new Vector3((float)0, (float)0,
+                                             .ScreenToWorldPoint(new Vector3(0, 0,
                                                                              _01_Main_Camera.GetComponent<Camera>()
                                                                                             .nearClipPlane + d01_Hight));
     }
