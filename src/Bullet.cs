@@ -21,7 +21,7 @@ public class Bullet : MonoBehaviour
 
     private GamePool gamePool;
 
-    private bool isGround;
+    private bool inPool;
 
     private float gamePoolTime;
 
@@ -58,7 +58,7 @@ public class Bullet : MonoBehaviour
     public virtual void GetGunvalue(BulletNews GG)
     {
         gamePoolTime = 0;
-        isGround = false;
+        inPool = false;
         
         // The collider stays off until Update turns it on again.
         transform.GetComponent<Collider>().enabled = false;
@@ -99,8 +99,8 @@ public class Bullet : MonoBehaviour
     public virtual void RE_SummonPond()
     {
         gamePool = FindObjectOfType(typeof(GamePool)) as GamePool;
-        if (isGround) return;
-        isGround = true;
+        if (inPool) return;
+        inPool = true;
         gamePool.PL_GamePool(gameObject, Name);
     }
 

@@ -38,7 +38,7 @@ public class Missile : MonoBehaviour
 
     private GamePool gamePool;
 
-    private bool isGround;
+    private bool inPool;
 
     private float gamePoolTime;
 
@@ -189,11 +189,11 @@ public class Missile : MonoBehaviour
 
     public virtual void RE_SummonPond()
     {
-        // Looks up the pool on every return. isGround is never set to true here, so the check
+        // Looks up the pool on every return. inPool is never set to true here, so the check
         // never blocks the return.
         gamePool = FindObjectOfType(typeof(GamePool)) as GamePool;
-        if (isGround) return;
-        isGround = false;
+        if (inPool) return;
+        inPool = false;
         gamePool.PL_GamePool(gameObject, Name);
     }
 

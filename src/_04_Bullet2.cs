@@ -22,7 +22,7 @@ public class _04_Bullet2 : MonoBehaviour
 
     private GamePool gamePool;
 
-    private bool isGround;
+    private bool inPool;
 
     private float gamePoolTime;
 
@@ -56,7 +56,7 @@ public class _04_Bullet2 : MonoBehaviour
         // Reset when reused from the pool. Data packs the values as x = damage, y = speed, z =
         // knockback, and w == 1 for tracking.
         gamePoolTime = 0;
-        isGround = false;
+        inPool = false;
         target = null;
         target = GG.target;
         weaponDamage = GG.Data.x;
@@ -92,8 +92,8 @@ public class _04_Bullet2 : MonoBehaviour
     {
         // Returns the bullet to the pool under the name it received in GetGunvalue.
         gamePool = FindObjectOfType(typeof(GamePool)) as GamePool;
-        if (isGround) return;
-        isGround = true;
+        if (inPool) return;
+        inPool = true;
         gamePool.PL_GamePool(gameObject, Name);
     }
 

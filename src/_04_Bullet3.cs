@@ -21,7 +21,7 @@ public class _04_Bullet3 : MonoBehaviour
 
     private GamePool gamePool;
 
-    private bool isGround;
+    private bool inPool;
 
     private float gamePoolTime;
 
@@ -60,7 +60,7 @@ public class _04_Bullet3 : MonoBehaviour
     public virtual void GetGunvalue(BulletNews GG)
     {
         gamePoolTime = 0;
-        isGround = false;
+        inPool = false;
         
         // Disabled on reuse. Update turns it back on after 0.03 s.
         transform.GetComponent<Collider>().enabled = false;
@@ -107,8 +107,8 @@ public class _04_Bullet3 : MonoBehaviour
         // Once in the pool, a second trigger in the same frame does not put it there again; GetGunvalue
         // clears the guard on reuse.
         gamePool = FindObjectOfType(typeof(GamePool)) as GamePool;
-        if (isGround) return;
-        isGround = true;
+        if (inPool) return;
+        inPool = true;
         gamePool.PL_GamePool(gameObject, Name);
     }
 
