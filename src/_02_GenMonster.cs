@@ -15,7 +15,7 @@ public class _02_GenMonster : MonoBehaviour
 
     private float BoneX;
 
-    private float BoneY;
+    private float BoneZ;
 
     private GameObject Enemy;
 
@@ -73,10 +73,10 @@ public class _02_GenMonster : MonoBehaviour
         // X runs between Bone001 and Bone002, and Z between Bone001 and Bone003. Bone004 is never
         // read.
         BoneX = UnityEngine.Random.Range(Bone[0].transform.position.x, Bone[1].transform.position.x);
-        BoneY = UnityEngine.Random.Range(Bone[0].transform.position.z, Bone[2].transform.position.z);
+        BoneZ = UnityEngine.Random.Range(Bone[0].transform.position.z, Bone[2].transform.position.z);
         // The height is fixed at 2.71. The monster uses whatever Level was last set through
         // GetLevelLevel, or 0 if none was set.
-        gamePool.PL_Monster(new Vector3(BoneX, 2.71f, BoneY), GS, Level);
+        gamePool.PL_Monster(new Vector3(BoneX, 2.71f, BoneZ), GS, Level);
     }
 
     public virtual void GetLevelLevel(int GLL)
