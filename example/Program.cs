@@ -67,14 +67,14 @@ public class Program
         Console.WriteLine("  shown after two hits with DoNotClose: " + hitBox.active);
 
         Console.WriteLine("_04_DetectionRange:");
-        var gun = Thing("Gun", "Untagged", new Vector3(0, 0, 0));
-        var range = Thing("Range", "Untagged", new Vector3(0, 0, 0));
+        var gun = Thing("Gun", "Untagged", Vector3.zero);
+        var range = Thing("Range", "Untagged", Vector3.zero);
         range.AddComponent<_04_DetectionRange>().GetGun(gun);
         Meet(enemy, range);
         Console.WriteLine("  range shown: " + range.active);
 
         Console.WriteLine("_02_GenMonster:");
-        Thing("Enemy", "Untagged", new Vector3(0, 0, 0));
+        Thing("Enemy", "Untagged", Vector3.zero);
         var genMonster = Zone(pool);
         genMonster.GetLevelLevel(3);
         genMonster.GetStudentsblame("Slime");
@@ -134,7 +134,7 @@ public class Program
     // A shot at the origin, handed its BulletNews as a gun would.
     public static GameObject Shot<T>(string name, GameObject target, Vector4 data) where T : MonoBehaviour, new()
     {
-        var shot = Thing(name, "Untagged", new Vector3(0, 0, 0));
+        var shot = Thing(name, "Untagged", Vector3.zero);
         shot.AddComponent<T>();
         shot.SendMessage("GetGunvalue", new BulletNews { target = target, Data = data, name = name });
         return shot;
@@ -143,7 +143,7 @@ public class Program
     // A missile at the origin with four explosion textures, handed its BulletNews as a gun would.
     public static GameObject LaunchMissile(GameObject target, bool repeated)
     {
-        var missile = Thing("Missile", "Untagged", new Vector3(0, 0, 0));
+        var missile = Thing("Missile", "Untagged", Vector3.zero);
         missile.AddComponent<Rigidbody>();
         missile.AddComponent<Renderer>();
         var script = missile.AddComponent<Missile>();
@@ -162,10 +162,10 @@ public class Program
     // "Slime" in the pool.
     public static _02_GenMonster Zone(GamePool pool)
     {
-        var prefab = Thing("Slime", "enemy", new Vector3(0, 0, 0));
+        var prefab = Thing("Slime", "enemy", Vector3.zero);
         prefab.active = false;
         pool.Monsters = new[] { prefab };
-        var zone = Thing("Zone", "Untagged", new Vector3(0, 0, 0));
+        var zone = Thing("Zone", "Untagged", Vector3.zero);
         for (int i = 1; i <= 4; i++)
             Thing("Bone00" + i, "Untagged", new Vector3(i % 2 == 0 ? 10 : 0, 0, i > 2 ? 6 : 0)).transform.parent = zone.transform;
         var genMonster = zone.AddComponent<_02_GenMonster>();

@@ -81,7 +81,7 @@ public class Missile : MonoBehaviour
                 if (GetComponent<Renderer>().material.mainTexture != ExplTexture[(int) CCU])
                     if (CCU >= ExplTexture.Length - 1)
                     {
-                        GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 0);
+                        GetComponent<Rigidbody>().velocity = Vector3.zero;
                         counter = 99;
                     }
                     else
@@ -111,7 +111,7 @@ public class Missile : MonoBehaviour
             // target.
             if (offset.sqrMagnitude <= 0.1f)
             {
-                GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 0);
+                GetComponent<Rigidbody>().velocity = Vector3.zero;
                 Explosion = true;
                 
                 // The box collider grows to AttackRange on every axis to become the blast area.
@@ -161,7 +161,7 @@ public class Missile : MonoBehaviour
     {
         if (other.tag == "Stop" && !Explosion)
         {
-            GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 0);
+            GetComponent<Rigidbody>().velocity = Vector3.zero;
             Explosion = true;
             box_collider.size = new Vector3(AttackRange, AttackRange, AttackRange);
             if (PS != null) PS.gameObject.active = true;
@@ -172,7 +172,7 @@ public class Missile : MonoBehaviour
             other.BroadcastMessage("GetInjured", StrAttack, SendMessageOptions.DontRequireReceiver);
             if (!Explosion)
             {
-                GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 0);
+                GetComponent<Rigidbody>().velocity = Vector3.zero;
                 Explosion = true;
                 
                 box_collider.size = new Vector3(AttackRange, AttackRange, AttackRange);

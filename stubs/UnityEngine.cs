@@ -362,6 +362,11 @@ namespace UnityEngine
             this.z = z;
         }
 
+        public static Vector3 zero
+        {
+            get { return new Vector3(0, 0, 0); }
+        }
+
         public static Vector3 down
         {
             get { return new Vector3(0, -1, 0); }

@@ -58,8 +58,8 @@ public class ScriptTests
     [Fact]
     public void AttackColliderArmedByGetAttackHitsThePlayerOnceUnlessDoNotClose()
     {
-        var player = Thing("Player", "Player", new Vector3(0, 0, 0));
-        var hitBox = Thing("HitBox", "Untagged", new Vector3(0, 0, 0));
+        var player = Thing("Player", "Player", Vector3.zero);
+        var hitBox = Thing("HitBox", "Untagged", Vector3.zero);
         var attack = hitBox.AddComponent<AttackCollider>();
         hitBox.SendMessage("GetAttack", 15f);
         Assert.True(hitBox.active);
@@ -77,8 +77,8 @@ public class ScriptTests
     [Fact]
     public void AttackColliderIgnoresAnythingButThePlayer()
     {
-        var enemy = Thing("Enemy", "enemy", new Vector3(0, 0, 0));
-        var hitBox = Thing("HitBox", "Untagged", new Vector3(0, 0, 0));
+        var enemy = Thing("Enemy", "enemy", Vector3.zero);
+        var hitBox = Thing("HitBox", "Untagged", Vector3.zero);
         hitBox.AddComponent<AttackCollider>();
         Meet(enemy, hitBox);
         Assert.Null(Heard(enemy));
@@ -96,7 +96,7 @@ public class ScriptTests
         Meet(bullet, enemy);
         Assert.Equal("takeDamage 7, knockback 2; ", Heard(enemy));
         Assert.True(bullet.active);
-        Meet(bullet, Thing("Wall", "Stop", new Vector3(0, 0, 0)));
+        Meet(bullet, Thing("Wall", "Stop", Vector3.zero));
         Assert.False(bullet.active);
     }
 
@@ -135,10 +135,10 @@ public class ScriptTests
         Assert.False(bullet.active);
         // A wall met in the same physics step still reaches it, and does not put it in the pool twice:
         // the second bullet taken out under its name is a new one.
-        bullet.GetComponent<_04_Bullet3>().OnTriggerEnter(Thing("Wall", "Stop", new Vector3(0, 0, 0)).GetComponent<Collider>());
+        bullet.GetComponent<_04_Bullet3>().OnTriggerEnter(Thing("Wall", "Stop", Vector3.zero).GetComponent<Collider>());
         pool.Monsters = new[] { new GameObject("Bullet3") };
-        pool.PL_Monster(new Vector3(0, 0, 0), "Bullet3", 1);
-        pool.PL_Monster(new Vector3(0, 0, 0), "Bullet3", 1);
+        pool.PL_Monster(Vector3.zero, "Bullet3", 1);
+        pool.PL_Monster(Vector3.zero, "Bullet3", 1);
         Assert.NotNull(GameObject.Find("Bullet3(Clone)"));
     }
 
@@ -220,10 +220,10 @@ public class ScriptTests
     [Fact]
     public void DetectionRangeHandsTheEnemyToTheGunAndHides()
     {
-        var gun = Thing("Gun", "Untagged", new Vector3(0, 0, 0));
-        var range = Thing("Range", "Untagged", new Vector3(0, 0, 0));
+        var gun = Thing("Gun", "Untagged", Vector3.zero);
+        var range = Thing("Range", "Untagged", Vector3.zero);
         range.AddComponent<_04_DetectionRange>().GetGun(gun);
-        Meet(Thing("Enemy1", "enemy", new Vector3(0, 0, 0)), range);
+        Meet(Thing("Enemy1", "enemy", Vector3.zero), range);
         Assert.Equal("GetEnemyTarget Enemy1; ", Heard(gun));
         Assert.False(range.active);
     }
@@ -231,7 +231,7 @@ public class ScriptTests
     [Fact]
     public void GenMonsterBringsMonstersOutInsideItsBonesReusingOnePutBack()
     {
-        var enemy = Thing("Enemy", "Untagged", new Vector3(0, 0, 0));
+        var enemy = Thing("Enemy", "Untagged", Vector3.zero);
         var genMonster = Zone(pool);
         genMonster.GetLevelLevel(3);
         genMonster.GetStudentsblame("Slime");
@@ -245,7 +245,7 @@ public class ScriptTests
         genMonster.GetStudentsblame("Slime");
         Assert.True(monster.active);
         Assert.NotEqual(first, monster.transform.position);
-        Meet(Thing("Player", "Player", new Vector3(0, 0, 0)), genMonster.gameObject);
+        Meet(Thing("Player", "Player", Vector3.zero), genMonster.gameObject);
         Assert.Equal("ReturnPlayPos Zone; ", Heard(enemy));
     }
 
